@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// The sign gives the direction: -1 reverse, 1 forward, 0 toggle.
+	/// </summary>
+	public enum Direction
+	{
+		Reverse = -1,
+		Toggle = 0,
+		Forward = 1,
+	}
+
+	public enum EnableCondition
+	{
+		DoNothing = 0,
+		EnableThenPlay,
+		IgnoreDisabledState,
+	}
+
+	public enum DisableCondition
+	{
+		DisableAfterReverse = -1,
+		DoNotDisable = 0,
+		DisableAfterForward = 1,
+	}
+}
