@@ -1,17 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 
-public enum BlockType
-{
-	None,
-	Even,
-	Odd,
-	Equip,
-	Equip_Complete,
-	Socket,
-	SocketBg,
-}
-
 /// <summary>
 /// 블럭 정보
 /// </summary>

@@ -119,7 +119,7 @@ public class SceneManager : MonoBehaviour
 
     void Update()
     {
-        // GetKey fires every frame while the key is held. Only the Nothing and Complete states
+        // GetKey fires every frame while the key is held. Only the Stable and Complete states
         // act, which keeps the popup from toggling while it animates.
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {
@@ -139,7 +139,7 @@ public class SceneManager : MonoBehaviour
                 UIPopController.DirectClose<UIPopPause>();
             }
 
-            if (popUI.State == UIPopNode.ShowState.Nothing)
+            if (popUI.State == UIPopNode.ShowState.Stable)
             {
                 mSceneList[mNowScene].gameObject.SendMessage("Pause");
                 UIPopQuit popQuit = UIPopController.Show<UIPopQuit>();

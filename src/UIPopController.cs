@@ -41,6 +41,7 @@ public class UIPopController : MonoBehaviour
 		else 
 		{
 			instance = this;
+			ControllObj.BlockAllButtonLayer = BlockAllButtonLayer;
 		}
 
 		UIPopNode[] allpops = transform.GetComponentsInChildren<UIPopNode>(true);
