@@ -154,7 +154,7 @@ namespace UnityEngine
 				else if (b.enabledState)
 				{
 					b.enabledState = false;
-					StopCoroutines((MonoBehaviour)b, null);
+					StopCoroutines(b, null);
 					Call(b, "OnDisable", null);
 				}
 			}
@@ -265,7 +265,7 @@ namespace UnityEngine
 			co.resumeTime = wait == null ? 0f : Time.time + wait.seconds;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
+		internal static void StopCoroutines(Behaviour owner, string method)
 		{
 			foreach (Coroutine co in coroutines)
 			{
@@ -405,7 +405,9 @@ namespace UnityEngine
 			}
 			if (source == null)
 			{
-				return original.ShallowCopy();
+				Object copy = original.ShallowCopy();
+				copy.name = original.name + "(Clone)";
+				return copy;
 			}
 
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
