@@ -172,4 +172,188 @@ public class GameTests : SceneTest
 		Assert.Equal('o', Cell(0, 1));
 		Assert.Equal('C', Cell(0, 0));
 	}
+
+	const string TALL = "0,0/0,1/0,2/0,3";
+
+	/// <summary>Scores a line with two pairs at the sides, then fills column 4 until no group fits.</summary>
+	void ScoreALineThenFillUp()
+	{
+		StartGame("0,0/8,0/0,1/8,1", PAIR);
+		Do("left", "left", "left", "left", "drop");
+		Wait(1.5f);
+		Do("right", "right", "right", "right", "drop");
+		Wait(2.5f);
+		FillUp();
+	}
+
+	void FillUp()
+	{
+		for (int kind = 1; kind <= 9; kind++)
+		{
+			StdManager.Push("block", kind, "blocks", TALL);
+		}
+		for (int i = 0; i < 4 && Popup<UIPopResult>() == null; i++)
+		{
+			Do("drop");
+			Wait(2f);
+		}
+		Wait(1.2f);
+	}
+
+	[Fact]
+	public void StageClearScoresMovesDownAndTheNextStageRisesWithTheLine()
+	{
+		StartGame(TWO_SOCKETS, PAIR);
+		for (int i = 0; i < 3; i++)
+		{
+			Do("drop");
+			Wait(1.5f);
+		}
+		Do("left", "left", "left", "left", "drop");
+		Wait(1.5f);
+		Do("right", "right", "right", "right");
+		string log = Log(() =>
+		{
+			Scene.Command("drop");
+			Wait(2.2f);
+		});
+
+		Assert.Contains("sound: ui_line_clear", log);
+		Assert.Contains("sound: ui_stage_clear", log);
+		Assert.Equal("60", Scene.Score.text);
+		Wait(1.5f);
+		Assert.Equal(140f, Scene.Board.GetComponentInChildren<BoundraryLine>().transform.localPosition.y);
+		Assert.Equal(10, CountOnBoard('o') + CountOnBoard('E'));
+		Assert.Equal('E', Cell(4, 0));
+		Assert.Equal("RRR", new string(new[] { Cell(4, 2), Cell(4, 3), Cell(4, 4) }));
+	}
+
+	[Fact]
+	public void GameOverShowsTheResultAndTheBestScoreIsKeptAcrossRuns()
+	{
+		string log = Log(ScoreALineThenFillUp);
+		UIPopResult result = Popup<UIPopResult>();
+		Assert.NotNull(result);
+		Assert.Contains("sound: ui_gameover", log);
+		UILabel[] labels = result.GetComponentsInChildren<UILabel>();
+		Assert.Equal("10", labels.Single(l => l.name == "ResultScore").text);
+		Assert.Equal("10", labels.Single(l => l.name == "ResultBestScore").text);
+
+		Scene = GameScene.Build(DataPath);
+		StartGame();
+		Assert.Equal("10", Scene.BestScore.text);
+	}
+
+	[Fact]
+	public void RankingShowsTheLeaderboardWithTheReportedScore()
+	{
+		ScoreALineThenFillUp();
+		string log = Log(() => Scene.Root.GetComponentInChildren<TestGooglePlayGame>().ShowRanking());
+		Assert.Contains("Leaderboard LEADERBOARD_RANK_ID_PLACEHOLDER: 10", log);
+	}
+
+	[Fact]
+	public void RestartStartsANewGameAndEveryThirdRestartShowsTheAdFirst()
+	{
+		StartGame(TWO_SOCKETS, TALL);
+		Spine.Skeleton skeleton = Scene.Result.GetComponentsInChildren<SkeletonAnimation>(true)[0].skeleton;
+		for (int restart = 1; restart <= 3; restart++)
+		{
+			FillUp();
+			Assert.NotNull(Popup<UIPopResult>());
+			string log = Log(() =>
+			{
+				Do("restart");
+				Wait(1.2f);
+			});
+			Assert.Null(Popup<UIPopResult>());
+			Assert.Equal(restart == 3, log.Contains("ad: interstitial"));
+			Assert.Equal(4, Board.Sum(row => row.Count(c => c == 'B')));
+			Assert.Equal('B', Cell(4, 10));
+			skeleton = Scene.Result.GetComponentsInChildren<SkeletonAnimation>(true)[0].skeleton;
+		}
+		Assert.Equal("normal", skeleton.Skin.Name);
+	}
+
+	[Fact]
+	public void PauseStopsTheFallTogglesSoundAndResumesOrRetries()
+	{
+		StartGame(shape: PAIR);
+		Do("pause");
+		Wait(0.6f);
+		Assert.NotNull(Popup<UIPopPause>());
+		string before = string.Join("\n", Board);
+		Wait(2f);
+		Assert.Equal(before, string.Join("\n", Board));
+		Assert.Equal("'left' is not on screen", Scene.Command("left"));
+
+		Do("sound");
+		Assert.True(SoundManager.IsMute);
+		Assert.Contains(Scene.Pause.GetComponentsInChildren<UILabel>(), l => l.text == "Sound Off");
+
+		Do("resume");
+		Wait(0.8f);
+		Assert.Null(Popup<UIPopPause>());
+		Wait(1f);
+		Assert.NotEqual(before, string.Join("\n", Board));
+
+		Do("pause");
+		Wait(0.6f);
+		Do("retry");
+		Wait(0.7f);
+		Assert.Null(Popup<UIPopPause>());
+		Assert.Equal('B', Cell(4, 10));
+		Assert.Equal('B', Cell(4, 11));
+		Assert.Equal(2, CountOnBoard('B'));
+	}
+
+	[Fact]
+	public void BackKeyOpensTheQuitPopupOverThePausedGameCancelResumesAndOkQuits()
+	{
+		bool quit = false;
+		System.Action onQuit = () => quit = true;
+		Application.quitting += onQuit;
+		try
+		{
+			StartGame(shape: PAIR);
+			Do("pause");
+			Wait(0.6f);
+			Do("back");
+			Wait(0.6f);
+			Assert.Null(Popup<UIPopPause>());
+			Assert.NotNull(Popup<UIPopQuit>());
+			string before = string.Join("\n", Board);
+			Wait(1f);
+			Assert.Equal(before, string.Join("\n", Board));
+
+			Do("cancel");
+			Wait(0.8f);
+			Assert.Null(Popup<UIPopQuit>());
+			Wait(1f);
+			Assert.NotEqual(before, string.Join("\n", Board));
+
+			Do("back");
+			Wait(0.6f);
+			Assert.False(quit);
+			Do("ok");
+			Assert.True(quit);
+		}
+		finally
+		{
+			Application.quitting -= onQuit;
+		}
+	}
+
+	[Fact]
+	public void EachEventPlaysItsNamedSoundUnlessMuted()
+	{
+		StartGame(shape: PAIR);
+		string log = Log(() => Do("left", "right", "drop"));
+		Assert.Equal(new[] { "sound: ui_btn_click_left", "sound: ui_btn_click_right", "sound: ui_btn_click_down" },
+			log.Split('\n', System.StringSplitOptions.RemoveEmptyEntries));
+
+		SoundManager.IsMute = true;
+		Wait(1.5f);
+		Assert.Equal(string.Empty, Log(() => Do("left", "drop")));
+	}
 }
