@@ -164,7 +164,7 @@ public class BoardRuleTests : SceneTest
 	[Fact]
 	public void ScoreAddsCombosStageScoresAndKeepsOnlyAHigherBest()
 	{
-		UIScore score = Scene.Game.GetComponentInChildren<UIScore>();
+		UIScore score = Scene.Game.GetComponentsInChildren<UIScore>()[0];
 		PlayerPrefs.SetInt("BESTSCORE_KEY_010", 70);
 		score.Reset();
 		Assert.Equal(10, score.AddScoreLineComplete());

@@ -207,7 +207,6 @@ public class ComponentTests : SceneTest
 		go.SendMessage("OnHover", false);
 		button.SetState(UIButton.State.Disabled, true);
 		Assert.Equal(new List<string> { "hover", "pressed", "hover", "normal", "disabled" }, calls);
-		Assert.Equal(UIButton.State.Disabled, button.state);
 	}
 
 	UIGridItemList GridList(out UIGrid grid)
@@ -236,7 +235,7 @@ public class ComponentTests : SceneTest
 		Assert.Equal(new Vector3(0f, 80f, 0f), list.List[4].transform.localPosition);
 		Assert.Equal(new Vector3(50f, 40f, 0f), list.List[3].transform.localPosition);
 		list.Parse<UIItemTitleValue>((i, item) => item.Value = "#" + i);
-		Assert.Equal("#4", list.GetItem<UIItemTitleValue>(4).GetComponentInChildren<UILabel>().text);
+		Assert.Equal("#4", list.GetItem<UIItemTitleValue>(4).GetComponentsInChildren<UILabel>()[0].text);
 		Assert.Null(list.GetItem<UIItemTitleValue>(5));
 
 		List<GameObject> made = list.List.ToList();

@@ -83,7 +83,7 @@ public class GameTests : SceneTest
 
 		Assert.Equal(5, Board[13].Count(c => c == 'o'));
 		Assert.Equal(5, CountOnBoard('o'));
-		Assert.Equal(70f, Scene.Board.GetComponentInChildren<BoundraryLine>().transform.localPosition.y);
+		Assert.Equal(70f, Scene.Board.GetComponentsInChildren<BoundraryLine>()[0].transform.localPosition.y);
 		Assert.Equal("0", Scene.Score.text);
 		Assert.Equal("120", Scene.BestScore.text);
 		Assert.Equal(2, Scene.Board.GetComponentsInChildren<BlockUnit>().Count(u => u.transform.localScale.x < 0.5f));
@@ -222,7 +222,7 @@ public class GameTests : SceneTest
 		Assert.Contains("sound: ui_stage_clear", log);
 		Assert.Equal("60", Scene.Score.text);
 		Wait(1.5f);
-		Assert.Equal(140f, Scene.Board.GetComponentInChildren<BoundraryLine>().transform.localPosition.y);
+		Assert.Equal(140f, Scene.Board.GetComponentsInChildren<BoundraryLine>()[0].transform.localPosition.y);
 		Assert.Equal(10, CountOnBoard('o') + CountOnBoard('E'));
 		Assert.Equal('E', Cell(4, 0));
 		Assert.Equal("RRR", new string(new[] { Cell(4, 2), Cell(4, 3), Cell(4, 4) }));
@@ -248,7 +248,7 @@ public class GameTests : SceneTest
 	public void RankingShowsTheLeaderboardWithTheReportedScore()
 	{
 		ScoreALineThenFillUp();
-		string log = Log(() => Scene.Root.GetComponentInChildren<TestGooglePlayGame>().ShowRanking());
+		string log = Log(() => Scene.Root.GetComponentsInChildren<TestGooglePlayGame>()[0].ShowRanking());
 		Assert.Contains("Leaderboard LEADERBOARD_RANK_ID_PLACEHOLDER: 10", log);
 	}
 

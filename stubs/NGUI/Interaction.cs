@@ -68,11 +68,8 @@ public class UIButton : MonoBehaviour
 
 	bool mIsOver;
 
-	public State state { get; private set; }
-
 	public virtual void SetState(State state, bool immediate)
 	{
-		this.state = state;
 	}
 
 	protected void OnHover(bool isOver)

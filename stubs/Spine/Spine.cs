@@ -81,7 +81,7 @@ namespace Spine
 			get { return mItems[index]; }
 		}
 
-		public void Add(T item)
+		internal void Add(T item)
 		{
 			mItems.Add(item);
 		}

@@ -61,10 +61,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 #pragma warning restore 660, 661
 
@@ -226,35 +222,14 @@ namespace UnityEngine
 			set { gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return gameObject.GetComponent(type);
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			return gameObject.GetComponentInChildren<T>();
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return gameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			gameObject.SendMessage(methodName, value);
 		}
 	}
 
@@ -341,7 +316,7 @@ namespace UnityEngine
 			return new Vector3(b.x == 0f ? a.x : a.x / b.x, b.y == 0f ? a.y : a.y / b.y, b.z == 0f ? a.z : a.z / b.z);
 		}
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); }
 		}
@@ -368,11 +343,7 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 

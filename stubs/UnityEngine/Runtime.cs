@@ -24,7 +24,6 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
 	}
 
@@ -41,7 +40,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 	}
 
@@ -224,7 +222,6 @@ namespace UnityEngine
 
 	public enum HideFlags
 	{
-		None = 0,
 		HideInInspector = 2,
 	}
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -35,11 +34,10 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 
 		/// <summary>Component-wise product, as Unity's Vector3.Scale.</summary>
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
+		internal static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
 
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -94,12 +92,11 @@ namespace UnityEngine
 		public static Color black { get { return new Color(0f, 0f, 0f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
 
-		public static Color LerpUnclamped(Color a, Color b, float t)
+		internal static Color LerpUnclamped(Color a, Color b, float t)
 		{
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 
-		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	public struct Color32
@@ -126,13 +123,13 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Deg2Rad = (float)(Math.PI / 180.0);
+		internal const float Deg2Rad = (float)(Math.PI / 180.0);
 
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Clamp01(float value) { return value < 0f ? 0f : (value > 1f ? 1f : value); }
+		internal static float Clamp01(float value) { return value < 0f ? 0f : (value > 1f ? 1f : value); }
 	}
 
 	/// <summary>One generator for the whole game, seeded through seed as Unity's is.</summary>
