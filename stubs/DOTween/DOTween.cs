@@ -155,22 +155,29 @@ namespace DG.Tweening
 
 		public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
 		{
-			float start = 0f;
-			return new Tweener(duration, () => start = target.localPosition.x, e =>
-			{
-				Vector3 p = target.localPosition;
-				p.x = start + (endValue - start) * e;
-				target.localPosition = p;
-			});
+			return DOLocalMoveAxis(target, 0, endValue, duration);
 		}
 
 		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
 		{
+			return DOLocalMoveAxis(target, 1, endValue, duration);
+		}
+
+		static Tweener DOLocalMoveAxis(Transform target, int axis, float endValue, float duration)
+		{
 			float start = 0f;
-			return new Tweener(duration, () => start = target.localPosition.y, e =>
+			return new Tweener(duration, () => start = axis == 0 ? target.localPosition.x : target.localPosition.y, e =>
 			{
 				Vector3 p = target.localPosition;
-				p.y = start + (endValue - start) * e;
+				float value = start + (endValue - start) * e;
+				if (axis == 0)
+				{
+					p.x = value;
+				}
+				else
+				{
+					p.y = value;
+				}
 				target.localPosition = p;
 			});
 		}
