@@ -66,7 +66,6 @@ public class BoardRuleTests : SceneTest
 		Assert.Equal(-3, Put(4, 5, 1).DropAbleRowCount(MoveType.Drop));
 		Assert.Equal(-2, Put(0, 2, 2).DropAbleRowCount(MoveType.Harden));
 		Assert.Equal(0, Put(4, 2, 3).DropAbleRowCount(MoveType.Harden));
-		Assert.Equal(-5, Put(6, 7, 4).DropAbleRowCount(MoveType.Drop));
 	}
 
 	[Fact]

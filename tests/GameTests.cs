@@ -22,7 +22,9 @@ public class GameTests : SceneTest
 		Assert.False(Scene.AD.activeSelf);
 
 		Wait(0.2f);
-		Assert.True(Social.localUser.authenticated);
+		bool signedIn = false;
+		Social.ReportScore(0, "check", ok => signedIn = ok);
+		Assert.True(signedIn);
 		Assert.InRange(blinder.alpha, 0.01f, 0.99f);
 		Assert.False(Scene.AD.activeSelf);
 

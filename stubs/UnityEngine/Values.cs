@@ -47,9 +47,9 @@ namespace UnityEngine
 		public float z;
 		public float w;
 
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+		internal static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
 		/// <summary>Rotation by z, then x, then y degrees, as Unity applies Euler angles.</summary>
 		public static Quaternion Euler(Vector3 euler)
