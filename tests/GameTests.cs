@@ -88,7 +88,7 @@ public class GameTests : SceneTest
 		Assert.Equal(70f, Scene.Board.GetComponentsInChildren<BoundraryLine>()[0].transform.localPosition.y);
 		Assert.Equal("0", Scene.Score.text);
 		Assert.Equal("120", Scene.BestScore.text);
-		Assert.Equal(2, Scene.Board.GetComponentsInChildren<BlockUnit>().Count(u => u.transform.localScale.x < 0.5f));
+		Assert.Equal(new[] { "B", "B" }, Scene.NextRows());
 		Assert.Equal('B', Cell(4, 10));
 		Assert.Equal('B', Cell(4, 11));
 
@@ -96,6 +96,19 @@ public class GameTests : SceneTest
 		Assert.Equal('B', Cell(4, 8));
 		Assert.Equal('B', Cell(4, 9));
 		Assert.Equal('.', Cell(4, 11));
+	}
+
+	[Fact]
+	public void ThePreviewGroupIsTheOneThatFallsAtTheNextSpawn()
+	{
+		StartGame(TWO_SOCKETS);
+		string[] next = Scene.NextRows();
+		Do("drop");
+		Wait(1.5f);
+		string[] falling = Board.Take(10).Where(row => row.Contains('B')).ToArray();
+		int left = falling.Min(row => row.IndexOf('B'));
+		int right = falling.Max(row => row.LastIndexOf('B'));
+		Assert.Equal(next, falling.Select(row => row.Substring(left, right - left + 1)));
 	}
 
 	[Fact]
@@ -247,10 +260,12 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
-	public void RankingShowsTheLeaderboardWithTheReportedScore()
+	public void RankingOnTheNextRunsIntroShowsTheReportedScore()
 	{
 		ScoreALineThenFillUp();
-		string log = Log(() => Scene.Root.GetComponentsInChildren<TestGooglePlayGame>()[0].ShowRanking());
+		Scene = GameScene.Build(DataPath);
+		Wait(1f);
+		string log = Log(() => Do("ranking"));
 		Assert.Contains("Leaderboard LEADERBOARD_RANK_ID_PLACEHOLDER: 10", log);
 	}
 
