@@ -1,12 +1,18 @@
 // The start: plays the game from typed commands, one a line, and prints the screen after each
-// line that changed it. See README.md for the commands.
+// line that changed it. See README.md for the commands. With the argument `components` it runs
+// the library example instead (Components.cs).
 using System;
 using UnityEngine;
 
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
+		if (args.Length > 0 && args[0] == "components")
+		{
+			Components.Run();
+			return;
+		}
 		bool quit = false;
 		Application.quitting += () => quit = true;
 

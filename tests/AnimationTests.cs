@@ -1,25 +1,19 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The animation components, on objects made as the host makes them.</summary>
+/// <summary>The animation components, built by the library example's builder.</summary>
 public class AnimationTests : SceneTest
 {
-	GameObject Make(string name, bool active = false)
+	Components Library
 	{
-		GameObject go = new GameObject(name);
-		go.SetActive(active);
-		go.transform.parent = Scene.UIRoot.transform;
-		return go;
+		get { return new Components(Scene); }
 	}
 
 	[Fact]
 	public void AnimationNodeRunsOnceDisablesAtTheEndAndCallsBackOnce()
 	{
-		GameObject go = Make("MoveTo");
-		AnimationMoveTo move = go.AddComponent<AnimationMoveTo>();
-		GameScene.Set(move, "EndPosition", new Vector3(100f, 0f, 0f));
-		GameScene.Set(move, "Duration", 0.2f);
-		GameScene.Set(move, "IsDisableAtEnd", true);
+		AnimationMoveTo move = Library.Animation<AnimationMoveTo, UIWidget>("EndPosition", new Vector3(100f, 0f, 0f), "Duration", 0.2f, "IsDisableAtEnd", true);
+		GameObject go = move.gameObject;
 		int calls = 0;
 		move.OnActionComplete = () => calls++;
 
@@ -42,12 +36,9 @@ public class AnimationTests : SceneTest
 	[Fact]
 	public void FadeInFromSideSlidesToTheMiddleWhileItFadesIn()
 	{
-		GameObject go = Make("FadeIn");
-		UIWidget widget = go.AddComponent<UIWidget>();
-		AnimationFadeInFromSide fade = go.AddComponent<AnimationFadeInFromSide>();
-		GameScene.Set(fade, "StartPosition", new Vector3(-200f, 10f, 0f));
-		GameScene.Set(fade, "Duration", 0.3f);
-		GameScene.Set(fade, "AutoRun", true);
+		AnimationFadeInFromSide fade = Library.Animation<AnimationFadeInFromSide, UIWidget>("StartPosition", new Vector3(-200f, 10f, 0f), "Duration", 0.3f, "AutoRun", true);
+		GameObject go = fade.gameObject;
+		UIWidget widget = go.GetComponent<UIWidget>();
 		go.SetActive(true);
 		Assert.Equal(0f, widget.alpha);
 		Assert.Equal(-200f, go.transform.localPosition.x);
@@ -60,12 +51,9 @@ public class AnimationTests : SceneTest
 	[Fact]
 	public void FadeOutFadesAfterItsDelayAndHidesUnlessLive()
 	{
-		GameObject go = Make("FadeOut");
-		UIWidget widget = go.AddComponent<UIWidget>();
-		AnimationFadeOut fade = go.AddComponent<AnimationFadeOut>();
-		fade.Delay = 0.2f;
-		fade.Duration = 0.2f;
-		GameScene.Set(fade, "AutoRun", true);
+		AnimationFadeOut fade = Library.Animation<AnimationFadeOut, UIWidget>("Delay", 0.2f, "Duration", 0.2f, "AutoRun", true);
+		GameObject go = fade.gameObject;
+		UIWidget widget = go.GetComponent<UIWidget>();
 		bool done = false;
 		fade.OnActionComplete = () => done = true;
 		widget.alpha = 0.3f;
@@ -92,23 +80,11 @@ public class AnimationTests : SceneTest
 	[Fact]
 	public void LoopsSwingBackAndForthUntilStopped()
 	{
-		GameObject leftRight = Make("LeftRight");
-		AnimationLeftRightLoop lr = leftRight.AddComponent<AnimationLeftRightLoop>();
-		GameScene.Set(lr, "Interval", 20f);
-		GameScene.Set(lr, "Duration", 0.5f);
-		GameScene.Set(lr, "Ease", DG.Tweening.Ease.Linear);
-
-		GameObject upDown = Make("UpDown");
+		GameObject leftRight = Library.Animation<AnimationLeftRightLoop, UIWidget>("Interval", 20f, "Duration", 0.5f, "Ease", DG.Tweening.Ease.Linear).gameObject;
+		AnimationUpDownLoop ud = Library.Animation<AnimationUpDownLoop, UIWidget>("Interval", 10f, "Duration", 0.5f);
+		GameObject upDown = ud.gameObject;
 		upDown.transform.localPosition = new Vector3(5f, 50f, 0f);
-		AnimationUpDownLoop ud = upDown.AddComponent<AnimationUpDownLoop>();
-		GameScene.Set(ud, "Interval", 10f);
-		GameScene.Set(ud, "Duration", 0.5f);
-
-		GameObject scale = Make("Scale");
-		AnimationScaleLoop sl = scale.AddComponent<AnimationScaleLoop>();
-		GameScene.Set(sl, "IntervalScale", new Vector2(2f, 2f));
-		GameScene.Set(sl, "Duration", 0.5f);
-		GameScene.Set(sl, "AutoRun", true);
+		GameObject scale = Library.Animation<AnimationScaleLoop, UIWidget>("IntervalScale", new Vector2(2f, 2f), "Duration", 0.5f, "AutoRun", true).gameObject;
 
 		leftRight.SetActive(true);
 		upDown.SetActive(true);
@@ -131,11 +107,8 @@ public class AnimationTests : SceneTest
 	[Fact]
 	public void ScaleToWaitsItsDelayAtZeroThenScalesUp()
 	{
-		GameObject go = Make("ScaleTo");
-		AnimationScaleTo scale = go.AddComponent<AnimationScaleTo>();
-		GameScene.Set(scale, "Delay", 0.2f);
-		GameScene.Set(scale, "Duration", 0.3f);
-		GameScene.Set(scale, "AutoRun", true);
+		AnimationScaleTo scale = Library.Animation<AnimationScaleTo, UIWidget>("Delay", 0.2f, "Duration", 0.3f, "AutoRun", true);
+		GameObject go = scale.gameObject;
 		go.SetActive(true);
 		Assert.Equal(Vector3.zero, go.transform.localScale);
 		Wait(0.25f);
@@ -152,11 +125,9 @@ public class AnimationTests : SceneTest
 	[Fact]
 	public void ScaleUpRotateGrowsToItsOwnScaleThenSpinsAndShrinksAway()
 	{
-		GameObject go = Make("ScaleUpRotate");
+		AnimationScaleUpRotate spin = Library.Animation<AnimationScaleUpRotate, UIWidget>("Duration", 0.2f, "AutoRun", true);
+		GameObject go = spin.gameObject;
 		go.transform.localScale = new Vector3(2f, 2f, 1f);
-		AnimationScaleUpRotate spin = go.AddComponent<AnimationScaleUpRotate>();
-		GameScene.Set(spin, "Duration", 0.2f);
-		GameScene.Set(spin, "AutoRun", true);
 		go.SetActive(true);
 		Assert.Equal(0.3f, go.transform.localScale.x);
 		Wait(0.25f);
@@ -174,12 +145,11 @@ public class AnimationTests : SceneTest
 	[Fact]
 	public void ToColorTurnsTheWidgetToItsColourThenHides()
 	{
-		GameObject go = Make("ToColor");
-		UIWidget widget = go.AddComponent<UIWidget>();
-		AnimationToColor color = go.AddComponent<AnimationToColor>();
+		AnimationToColor color = Library.Animation<AnimationToColor, UIWidget>("Duration", 0.2f);
+		GameObject go = color.gameObject;
+		UIWidget widget = go.GetComponent<UIWidget>();
 		color.From = Color.red;
 		color.To = Color.blue;
-		GameScene.Set(color, "Duration", 0.2f);
 		go.SetActive(true);
 		Assert.Equal(Color.red, widget.color);
 		Wait(0.1f);
@@ -192,10 +162,9 @@ public class AnimationTests : SceneTest
 	[Fact]
 	public void UnitSpeechCyclesItsDots()
 	{
-		GameObject go = Make("Speech");
-		UILabel label = go.AddComponent<UILabel>();
+		GameObject go = Library.Animation<AnimationUnitSpeech, UILabel>().gameObject;
+		UILabel label = go.GetComponent<UILabel>();
 		label.text = "hello";
-		go.AddComponent<AnimationUnitSpeech>();
 		go.SetActive(true);
 		Assert.Equal(string.Empty, label.text);
 		Wait(8.1f);

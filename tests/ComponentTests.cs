@@ -4,31 +4,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The reusable UI components, on objects made as the host makes them: fields set while inactive,
+/// The reusable UI components, built by the library example's builders: fields set while inactive,
 /// then activated under the scene's UI root.
 /// </summary>
 public class ComponentTests : SceneTest
 {
-	GameObject Make(string name, GameObject parent = null)
+	Components Library
 	{
-		GameObject go = new GameObject(name);
-		go.SetActive(parent != null);
-		go.transform.parent = (parent ?? Scene.UIRoot).transform;
-		return go;
-	}
-
-	T Add<T>(GameObject parent, string name) where T : Component
-	{
-		return Make(name, parent).AddComponent<T>();
-	}
-
-	static SpineHelper Skeleton(GameObject go, params Spine.Animation[] animations)
-	{
-		SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
-		skeleton.skeletonDataAsset = new Spine.Unity.SkeletonDataAsset(animations, new string[0], new string[0]);
-		SpineHelper helper = go.AddComponent<SpineHelper>();
-		GameScene.Set(helper, "CCAnimation", skeleton);
-		return helper;
+		get { return new Components(Scene); }
 	}
 
 	[Fact]
@@ -56,17 +39,9 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void InstanceMessageSlidesItsTextAcrossAndCloses()
 	{
-		GameObject go = Make("UIPopInstanceMessage");
-		go.AddComponent<UIPanel>();
-		UIPopInstanceMessage message = go.AddComponent<UIPopInstanceMessage>();
-		UILabel label = Add<UILabel>(go, "Label");
-		Transform left = Make("Left", go).transform;
-		Transform right = Make("Right", go).transform;
-		left.localPosition = new Vector3(-400f, 0f, 0f);
-		right.localPosition = new Vector3(400f, 0f, 0f);
-		GameScene.Set(message, "CCLabelMent", label);
-		GameScene.Set(message, "PositionLeft", left);
-		GameScene.Set(message, "PositionRight", right);
+		UIPopInstanceMessage message = Library.InstanceMessage();
+		GameObject go = message.gameObject;
+		UILabel label = Util.FindComponent<UILabel>(go, "Label");
 		bool closed = false;
 		message.OnEventDisappear = () => closed = true;
 
@@ -87,9 +62,8 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void StarterAndStaterRunTheirActionsAndClose()
 	{
-		GameObject starterObject = Make("UIPopStarter");
-		starterObject.AddComponent<UIPanel>();
-		UIPopStarter starter = starterObject.AddComponent<UIPopStarter>();
+		UIPopStarter starter = Library.Popup<UIPopStarter>();
+		GameObject starterObject = starter.gameObject;
 		starterObject.SetActive(true);
 		int started = 0, changed = 0;
 		starter.OnActionChangeStageForTest = () => changed++;
@@ -101,9 +75,8 @@ public class ComponentTests : SceneTest
 		Assert.Equal(1, started);
 		Assert.False(starterObject.activeSelf);
 
-		GameObject staterObject = Make("UIPopStater");
-		staterObject.AddComponent<UIPanel>();
-		UIPopStater stater = staterObject.AddComponent<UIPopStater>();
+		UIPopStater stater = Library.Popup<UIPopStater>();
+		GameObject staterObject = stater.gameObject;
 		staterObject.SetActive(true);
 		stater.OnButtonPressOk();
 		Wait(0.5f);
@@ -134,9 +107,7 @@ public class ComponentTests : SceneTest
 		Assert.Same(tween, TweenHelper.Play(Vector3.zero, "FX_Number", Scene.UIRoot.transform));
 		Assert.NotSame(tween, TweenHelper.Play(Vector3.zero, "FX_Number", Scene.UIRoot.transform));
 
-		GameObject holder = Make("Holder");
-		Skeleton(Make("EffectSpineHit", holder), new Spine.Animation("hit", 0.3f));
-		Resources.Register("Effect/EffectSpineHit", holder.transform.GetComponentsInChildren<SpineHelper>(true)[0].gameObject);
+		Library.RegisterEffect("Hit", new Spine.Animation("hit", 0.3f));
 		bool done = false;
 		EffectSpineHelper effect = EffectSpineHelper.Play(Vector3.zero, "Hit", "hit");
 		effect.SetOnComplete(data => done = true);
@@ -155,20 +126,10 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void TabGroupKeepsOneTabSelectedAndReportsItsTag()
 	{
-		GameObject groupObject = Make("Tabs");
-		UIButtonTabGroup group = groupObject.AddComponent<UIButtonTabGroup>();
-		List<UIButtonTab> tabs = new List<UIButtonTab>();
-		for (int i = 1; i <= 3; i++)
-		{
-			UIButtonTab tab = Add<UIButtonTab>(groupObject, "Tab" + i);
-			GameScene.Set(tab, "CCSprite", Add<UISprite>(tab.gameObject, "Sprite"));
-			GameScene.Set(tab, "CCLabel", Add<UILabel>(tab.gameObject, "Label"));
-			GameScene.Set(tab, "Tag", i * 10);
-			tabs.Add(tab);
-		}
-		GameScene.Set(group, "CCListButton", tabs.ToArray());
+		UIButtonTabGroup group = Library.TabGroup(10, 20, 30);
+		GameObject groupObject = group.gameObject;
+		UIButtonTab[] tabs = group.GetComponentsInChildren<UIButtonTab>();
 		List<int> reported = new List<int>();
-		groupObject.SetActive(true);
 		group.OnSelectButton = tag => reported.Add(tag);
 		Assert.True(tabs[0].IsSelected);
 		Assert.Equal("ui_common_btn_tab01nor", tabs[0].Sprite.spriteName);
@@ -192,14 +153,13 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void ExButtonRunsTheDelegatesOfTheStateItEnters()
 	{
-		GameObject go = Make("Button");
-		UIExButton button = go.AddComponent<UIExButton>();
+		UIExButton button = Library.ExButton();
+		GameObject go = button.gameObject;
 		List<string> calls = new List<string>();
 		button.onNormal.Add(new EventDelegate(() => calls.Add("normal")));
 		button.onHover.Add(new EventDelegate(() => calls.Add("hover")));
 		button.onPressed.Add(new EventDelegate(() => calls.Add("pressed")));
 		button.onDisabled.Add(new EventDelegate(() => calls.Add("disabled")));
-		go.SetActive(true);
 
 		go.SendMessage("OnHover", true);
 		go.SendMessage("OnPress", true);
@@ -209,33 +169,17 @@ public class ComponentTests : SceneTest
 		Assert.Equal(new List<string> { "hover", "pressed", "hover", "normal", "disabled" }, calls);
 	}
 
-	UIGridItemList GridList(out UIGrid grid)
-	{
-		GameObject go = Make("List");
-		UIGridItemList list = go.AddComponent<UIGridItemList>();
-		grid = Add<UIGrid>(go, "Grid");
-		grid.cellWidth = 50f;
-		grid.cellHeight = 40f;
-		grid.maxPerLine = 2;
-		UIItemTitleValue template = Add<UIItemTitleValue>(go, "Item");
-		GameScene.Set(template, "CCLabelValue", Add<UILabel>(template.gameObject, "Value"));
-		GameScene.Set(list, "CCGrid", grid);
-		GameScene.Set(list, "CCTemplate", template.transform);
-		go.SetActive(true);
-		return list;
-	}
-
 	[Fact]
 	public void GridItemListBuildsCachesAndReusesItemsFromTheTemplate()
 	{
-		UIGrid grid;
-		UIGridItemList list = GridList(out grid);
+		UIGridItemList list = Library.GridList();
+		UIGrid grid = list.Grid;
 		list.Capacity = 5;
 		Assert.Equal(5, list.List.Count);
 		Assert.Equal(new Vector3(0f, 80f, 0f), list.List[4].transform.localPosition);
 		Assert.Equal(new Vector3(50f, 40f, 0f), list.List[3].transform.localPosition);
 		list.Parse<UIItemTitleValue>((i, item) => item.Value = "#" + i);
-		Assert.Equal("#4", list.GetItem<UIItemTitleValue>(4).GetComponentsInChildren<UILabel>()[0].text);
+		Assert.Equal("#4", Util.FindComponent<UILabel>(list.GetItem<UIItemTitleValue>(4).gameObject, "Value").text);
 		Assert.Null(list.GetItem<UIItemTitleValue>(5));
 
 		List<GameObject> made = list.List.ToList();
@@ -250,19 +194,13 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void TitleValueRowHidesOnEmptyOrZeroAndFindsChildrenByName()
 	{
-		GameObject go = Make("Row");
-		UIItemTitleValue row = go.AddComponent<UIItemTitleValue>();
-		UILabel title = Add<UILabel>(go, "Title");
-		UILabel value = Add<UILabel>(go, "Value");
-		UILabel plus = Add<UILabel>(go, "Plus");
-		UISprite sprite = Add<UISprite>(go, "Sprite");
-		UISprite sprite2 = Add<UISprite>(go, "Sprite2");
-		GameScene.Set(row, "CCLabelTitle", title);
-		GameScene.Set(row, "CCLabelValue", value);
-		GameScene.Set(row, "CCLabelValuePlus", plus);
-		GameScene.Set(row, "CCSprite", sprite);
-		GameScene.Set(row, "CCSprite2", sprite2);
-		go.SetActive(true);
+		UIItemTitleValue row = Library.Row();
+		GameObject go = row.gameObject;
+		UILabel title = Util.FindComponent<UILabel>(go, "Title");
+		UILabel value = Util.FindComponent<UILabel>(go, "Value");
+		UILabel plus = Util.FindComponent<UILabel>(go, "Plus");
+		UISprite sprite = Util.FindComponent<UISprite>(go, "Sprite");
+		UISprite sprite2 = Util.FindComponent<UISprite>(go, "Sprite2");
 
 		row.Set("Gold", "");
 		Assert.False(go.activeSelf);
@@ -293,16 +231,10 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void ComboCountsGradesUnderTheThresholdWithTheComboTablesMultiplier()
 	{
-		GameObject go = Make("Combo");
-		UICombo combo = go.AddComponent<UICombo>();
-		UISprite bg = Add<UISprite>(go, "Bg");
-		UILabel count = Add<UILabel>(go, "Count");
-		UILabel multi = Add<UILabel>(go, "Multi");
-		GameScene.Set(combo, "CCSpriteBg", bg);
-		GameScene.Set(combo, "CCLabelCombo", count);
-		GameScene.Set(combo, "CCLabelSize", Add<UILabel>(go, "Size"));
-		GameScene.Set(combo, "CCLabelMultiScore", multi);
-		go.SetActive(true);
+		UICombo combo = Library.Combo();
+		UISprite bg = Util.FindComponent<UISprite>(combo.gameObject, "Bg");
+		UILabel count = Util.FindComponent<UILabel>(combo.gameObject, "Count");
+		UILabel multi = Util.FindComponent<UILabel>(combo.gameObject, "Multi");
 		Wait(0.02f);
 		combo.Init();
 
@@ -327,16 +259,10 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void HpGaugeClampsTweensTheGaugeAndItsColourAndFloatsTheNumber()
 	{
-		GameObject go = Make("Hp");
-		UIHpGage gage = go.AddComponent<UIHpGage>();
-		UISprite bar = Add<UISprite>(go, "Gage");
-		bar.height = 0;
-		UILabel label = Add<UILabel>(go, "Label");
-		GameScene.Set(gage, "CCSpriteGage", bar);
-		GameScene.Set(gage, "CCLabelGage", label);
-		GameScene.Set(gage, "MaxHeightGage", 400);
-		GameScene.Set(gage, "CCPositionNumber", Make("Number", go).transform);
-		go.SetActive(true);
+		UIHpGage gage = Library.HpGage();
+		GameObject go = gage.gameObject;
+		UISprite bar = Util.FindComponent<UISprite>(go, "Gage");
+		UILabel label = Util.FindComponent<UILabel>(go, "Label");
 		Wait(1f);
 		Assert.Equal(100, gage.CurHp);
 		Assert.Equal(400, bar.height);
@@ -365,11 +291,8 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void RiceCakeGrowsWhileRunningTakesDamageWhenIdleAndCutReturnsTheGrowth()
 	{
-		GameObject go = Make("RiceCake");
-		UIMainRiceCake cake = go.AddComponent<UIMainRiceCake>();
-		UISprite sprite = Add<UISprite>(go, "Sprite");
-		GameScene.Set(cake, "CCSprite", sprite);
-		go.SetActive(true);
+		UIMainRiceCake cake = Library.RiceCake();
+		UISprite sprite = Util.FindComponent<UISprite>(cake.gameObject, "Sprite");
 		int damage = 0;
 		cake.OnActionTakeDamage = () => damage++;
 		cake.Init();
@@ -397,12 +320,8 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void LanternIdlesPlaysCutOnAndOffAndGoesBackToIdle()
 	{
-		GameObject go = Make("Lantern");
-		UILantern lantern = go.AddComponent<UILantern>();
-		SpineHelper spine = Skeleton(Make("Spine", go), new Spine.Animation("idle01", 1f), new Spine.Animation("idle02", 1f),
-			new Spine.Animation("change", 0.5f), new Spine.Animation("light_on", 0.6f), new Spine.Animation("light_off", 0.6f));
-		GameScene.Set(lantern, "CCSpineLantern", spine);
-		go.SetActive(true);
+		UILantern lantern = Library.Lantern();
+		SpineHelper spine = lantern.GetComponentsInChildren<SpineHelper>()[0];
 		Wait(0.05f);
 		Assert.StartsWith("idle0", spine.NowAnimation);
 
@@ -423,14 +342,10 @@ public class ComponentTests : SceneTest
 	[Fact]
 	public void PieceGaugeAndSlicedRiceCakeShowTheirValues()
 	{
-		GameObject gageObject = Make("Piece");
-		UIItemPieceGage gage = gageObject.AddComponent<UIItemPieceGage>();
-		UIProgressBar bar = Add<UIProgressBar>(gageObject, "Bar");
-		UILabel count = Add<UILabel>(gageObject, "Count");
-		UISprite grade = Add<UISprite>(gageObject, "Grade");
-		GameScene.Set(gage, "CCProgressBar", bar);
-		GameScene.Set(gage, "CCLabelCount", count);
-		GameScene.Set(gage, "CCSpriteGrade", grade);
+		UIItemPieceGage gage = Library.PieceGage();
+		UIProgressBar bar = Util.FindComponent<UIProgressBar>(gage.gameObject, "Bar");
+		UILabel count = Util.FindComponent<UILabel>(gage.gameObject, "Count");
+		UISprite grade = Util.FindComponent<UISprite>(gage.gameObject, "Grade");
 		gage.Ratio = 0.25f;
 		gage.Value = "3/12";
 		gage.Grade = 4;
@@ -438,12 +353,9 @@ public class ComponentTests : SceneTest
 		Assert.Equal("3/12", count.text);
 		Assert.Equal("grade4", grade.spriteName);
 
-		GameObject sliceObject = Make("Slice");
-		UIItemSlicedRiceCake slice = sliceObject.AddComponent<UIItemSlicedRiceCake>();
-		UISprite sprite = Add<UISprite>(sliceObject, "Sprite");
-		UILabel label = Add<UILabel>(sliceObject, "Label");
-		GameScene.Set(slice, "CCSprite", sprite);
-		GameScene.Set(slice, "CCDebugLabel", label);
+		UIItemSlicedRiceCake slice = Library.SlicedRiceCake();
+		UISprite sprite = Util.FindComponent<UISprite>(slice.gameObject, "Sprite");
+		UILabel label = Util.FindComponent<UILabel>(slice.gameObject, "Label");
 		slice.Width = 100;
 		Assert.Equal(100, sprite.width);
 		Assert.Equal("4.50cm", label.text);
