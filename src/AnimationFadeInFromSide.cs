@@ -16,7 +16,7 @@ public class AnimationFadeInFromSide : AnimationNode
         Widget.alpha = StartAlpha;
         Widget.transform.localPosition = StartPosition;
 
-        Sequence seq = DOTween.Sequence();
+        Sequence seq = DOTween.Sequence().OnComplete(OnComplete);
         seq.SetDelay(Delay);
         // Slides in horizontally to x = 0, while y and z stay at StartPosition. The alpha tween
         // runs at the same time as the slide.

@@ -30,7 +30,7 @@ public class AnimationLeftRightLoop : MonoBehaviour {
 		}
 	}
 
-	private void OnDiable() {
+	private void OnDisable() {
 		DOTween.Kill( GetHashCode( ) );
 	}
 

@@ -90,6 +90,9 @@ public class AnimationNode : MonoBehaviour {
 
 	protected virtual void OnComplete( ) {
 
+		// Cleared first, so a callback that runs this node again keeps its new tween.
+		mTweener = null;
+
 		gameObject.SetActive( !IsDisableAtEnd );
 		
 		if( OnActionComplete != null ) {
@@ -97,8 +100,6 @@ public class AnimationNode : MonoBehaviour {
 			// Cleared after one call, so a callback set before Run fires only once.
 			OnActionComplete = null;
 		}
-		
-		mTweener = null;
 	
 		OnCompleteChild( );
 

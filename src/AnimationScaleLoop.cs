@@ -29,7 +29,7 @@ public class AnimationScaleLoop : MonoBehaviour {
 		}
 	}
 	
-	private void OnDiable() {
+	private void OnDisable() {
 		DOTween.Kill( GetHashCode( ) );
 	}
 		

@@ -99,7 +99,7 @@ public class AnimationToColor : MonoBehaviour {
 		
 	}
 	
-	void OnDiable() {
+	void OnDisable() {
 		DOTween.Kill( GetHashCode( ) );
 	}
 	

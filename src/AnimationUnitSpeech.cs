@@ -26,7 +26,7 @@ public class AnimationUnitSpeech : MonoBehaviour {
 		
 	}
 	
-	void OnDiable( ) {
+	void OnDisable( ) {
 		StopCoroutine( "ISpeechStart" );
 	}
 	

@@ -57,7 +57,7 @@ public class AnimationUpDownLoop : MonoBehaviour {
 	
 	}
 	
-	private void OnDiable() {
+	private void OnDisable() {
 		DOTween.Kill( GetHashCode( ) );
 	}
 	

@@ -58,9 +58,9 @@ public class CoordinateHelper
 	/// </summary>	
 	public static void Remove(CoordinateNode coor)
 	{
-		// A node with col -1 is skipped. It is reset in any case, so a later Mapping treats it as
-		// new.
-		if(null != coor && -1 != coor.col)
+		// A node with col or row -1 is skipped. It is reset in any case, so a later Mapping treats
+		// it as new.
+		if(null != coor && -1 != coor.col && -1 != coor.row)
 		{
 			var c = coor.col;
 			var r = coor.row;
@@ -115,10 +115,10 @@ public class CoordinateHelper
 	public static void Mapping(CoordinateNode coor)
 	{
 		Vector2 coordinateInWorld = coor.position;
-		// A negative coordinate maps to -1, and the rest is truncated: x = 130 with CellWidth 60
-		// gives col 2.
-		int nextCol = coordinateInWorld.x < 0 ? -1 : ((int)coordinateInWorld.x / CellWidth);
-		int nextRow = coordinateInWorld.y < 0 ? -1 : ((int)coordinateInWorld.y / CellHeight);
+		// A coordinate outside the grid maps to -1, and the rest is truncated: x = 130 with
+		// CellWidth 60 gives col 2.
+		int nextCol = (coordinateInWorld.x < 0 || coordinateInWorld.x >= MaxCol * CellWidth) ? -1 : ((int)coordinateInWorld.x / CellWidth);
+		int nextRow = (coordinateInWorld.y < 0 || coordinateInWorld.y >= MaxRow * CellHeight) ? -1 : ((int)coordinateInWorld.y / CellHeight);
 		UISprite tile = null;
 		// The grid is only touched when the cell changes.
 		if(coor.col != nextCol || coor.row != nextRow)

@@ -22,6 +22,8 @@ public class HandleHarden : EvenFloBaseHandler
         int maxRow = UIBackground.MaxRow;
 
         Tweener tTween = null;
+        // When tTween ends, the latest of the whole board, so the callback waits for every column.
+        var fTweenTime = 0.0f;
 
         var aList = new List<BlockUnit>();
         for (int col = 0; col < maxCol; col++) {
@@ -57,7 +59,6 @@ public class HandleHarden : EvenFloBaseHandler
                 }
                 else {
                     if (isCheckAll == false) {
-                        var fTweenTime = 0.0f;
                         {
                             var first = aList[0];
 
@@ -74,7 +75,10 @@ public class HandleHarden : EvenFloBaseHandler
                                 var firstTween = first.MoveBy(0, dropRowCount, null, 200.0f).SetEase(Ease.InQuad);
                                 first.SetType(BlockType.Equip, true, false, 0.35f);
                                 mStage.PlayBlockInSocketList.Add(first);
-                                fTweenTime = firstTween.Duration(true);
+                                if (fTweenTime < firstTween.Duration(true)) {
+                                    fTweenTime = firstTween.Duration(true);
+                                    tTween = firstTween;
+                                }
                                 // The hardened block may complete its row, so the row is scanned
                                 // right after it is placed.
                                 mStage.ScanCompleteLine(first.coorCenter.row);
@@ -113,9 +117,12 @@ public class HandleHarden : EvenFloBaseHandler
                     var block = aList[i];
                     var t = block.SetType(nextType, true, false, 0.35f);
                     if (t != null) {
-                        // In this loop the last non-null tween is the one that gets the callback,
-                        // because it also carries the longest delay.
-                        tTween = t;
+                        // The column's last tween carries its longest delay; it gets the callback
+                        // only if it ends after every tween before it on the board.
+                        if (fTweenTime < t.Duration(true) + fDelay) {
+                            fTweenTime = t.Duration(true) + fDelay;
+                            tTween = t;
+                        }
                         t.SetDelay(fDelay);
                         fDelay += 0.022f;
                     }

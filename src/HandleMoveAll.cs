@@ -12,7 +12,7 @@ public class HandleMoveAll : EvenFloBaseHandler
 
     /// <summary>
     /// args[0] is the row offset to move by and args[1] the first row to move; returns the tween
-    /// with the largest delay, or null.
+    /// with the largest delay, or null when no block moves.
     /// </summary>
     public override object Action(params object[] args)
     {
@@ -48,7 +48,7 @@ public class HandleMoveAll : EvenFloBaseHandler
                             mColDelay[col] += UnityEngine.Random.Range(0.01f, 0.08f);
 
                             var tTween = block.MoveBy(0, moveCount, null, 1000.0f).SetDelay(fDelay).SetEase(Ease.InQuad);
-                            if (fLastTime < fDelay) {
+                            if (tLast == null || fLastTime < fDelay) {
                                 fLastTime = fDelay;
                                 tLast = tTween;
                             }

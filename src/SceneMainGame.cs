@@ -248,8 +248,12 @@ public class SceneMainGame : SceneNode
             // e.g. maxRow 7 takes rows 7 and 6.
             List<BlockUnit> list = originAliveBlocks.FindAll(x => (x.coorCenter.row == maxRow || x.coorCenter.row == (maxRow - 1)) && (x.Info.Type == BlockType.Odd || x.Info.Type == BlockType.Even));
             // Counted down in OnCompleteRemove, and the chain restarts only after the last blink
-            // ends. If the list is empty, no callback fires and the chain stops here.
+            // ends. With nothing to remove it restarts at once, as OnCompleteRemove would.
             mWillRemoveBlockCount = list.Count;
+            if (mWillRemoveBlockCount == 0)
+            {
+                mHandleHarden.Action(new TweenCallback(StartHandle));
+            }
             foreach (BlockUnit unit in list)
             {
                 originAliveBlocks.Remove(unit);

@@ -119,9 +119,9 @@ public class SceneManager : MonoBehaviour
 
     void Update()
     {
-        // GetKey fires every frame while the key is held. Only the Stable and Complete states
-        // act, which keeps the popup from toggling while it animates.
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        // GetKeyDown fires once a press, so a held key does not toggle the popup again. Only the
+        // Stable and Complete states act, which keeps the popup from toggling while it animates.
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
             OnOffPopQuit();
         }

@@ -141,7 +141,11 @@ public class TweenHelper : RecycleObject
     {
         base.OnComplete();
 
-        TweenObject.gameObject.SetActive(false);
+        // No tween object when its prefab failed to load.
+        if (null != mTweenObject)
+        {
+            mTweenObject.gameObject.SetActive(false);
+        }
     }
 
     //------------------------------------------------------------------

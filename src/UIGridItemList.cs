@@ -23,6 +23,7 @@ public class UIGridItemList : MonoBehaviour
 	public Queue mCachedItem = new Queue();
 	
 	private List<MonoBehaviour> mComponentList;
+	private System.Type mComponentType;
 	private Dictionary<int, MonoBehaviour> mComponentCache = new Dictionary<int, MonoBehaviour>();
 
 	// 아이템의 템플릿을 가져온다.
@@ -187,13 +188,12 @@ public class UIGridItemList : MonoBehaviour
 		where T : MonoBehaviour
 	{
 		MonoBehaviour ret = null;
-		// Keyed by object hash and never cleared, so an item keeps the first component type looked
-		// up for it.
+		// Keyed by object hash and never cleared; a lookup of another type replaces the entry.
 		int key = item.GetHashCode();
-		if(!mComponentCache.TryGetValue(key, out ret))
+		if(!mComponentCache.TryGetValue(key, out ret) || !(ret is T))
 		{
 			ret = item.GetComponent<T>();
-			mComponentCache.Add(key, ret);
+			mComponentCache[key] = ret;
 		}
 
 		return ret as T;
@@ -202,10 +202,11 @@ public class UIGridItemList : MonoBehaviour
 	protected List<MonoBehaviour> GetComponentList<T>()
 		where T : MonoBehaviour
 	{
-		// Rebuilt only after the list changes clears mComponentList; stays null while the list is
-		// empty.
-		if((List.Count > 0) && (null == mComponentList))
+		// Rebuilt after the list changes clears mComponentList, or for another type; stays null
+		// while the list is empty.
+		if((List.Count > 0) && (null == mComponentList || mComponentType != typeof(T)))
 		{
+			mComponentType = typeof(T);
 			mComponentList = new List<MonoBehaviour>();
 			for(int i = 0, max = List.Count; i < max; ++i)
 			{

@@ -24,7 +24,7 @@ public class UIItemTitleValue : MonoBehaviour
 
 		if ( mDicSpriteList.TryGetValue( key, out mono ) == false )
 		{
-			mono	= Util.FindComponent<MonoBehaviour>( this.gameObject, objectName );
+			mono	= Util.FindComponent<T>( this.gameObject, objectName );
 			if ( mono != null )
 				mDicSpriteList.Add( key, mono );
 		}
@@ -32,7 +32,6 @@ public class UIItemTitleValue : MonoBehaviour
 		if ( mono == null )
 			return null;
 
-		// If the cached component is not a T, this returns null even though a component was found.
 		return mono as T;
 	}
 	

@@ -208,6 +208,8 @@ public class UIPopNode : MonoBehaviour
 		// show always starts from a fresh enable.
 		this.gameObject.SetActive( false );
 		mainTransform.gameObject.SetActive( false );
+		// Set before the start step, which sets RunAnimation.
+		mState							= ShowState.Stable;
 		if ( DELAY_SHOW > 0f )
 		{
 			DOVirtual.DelayedCall( DELAY_SHOW, RunAnimation_Show_Start, true );
@@ -216,8 +218,6 @@ public class UIPopNode : MonoBehaviour
 		{
 			RunAnimation_Show_Start ();
 		}
-
-		mState							= ShowState.Stable;
 	}
 	
 	public virtual void RunAnimation_Show_Start ()

@@ -559,7 +559,8 @@ public class Util : MonoBehaviour {
 		for(int i = 0, max = split.Length; i < max; ++i)
 		{
 			T value = default(T);
-			System.TypeCode code = value.GetTypeCode();
+			// Read from the type, since default(T) is null for string.
+			System.TypeCode code = System.Type.GetTypeCode(typeof(T));
 			if(System.TypeCode.Int32 == code)
 			{
 				int pros;

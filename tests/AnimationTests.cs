@@ -34,18 +34,24 @@ public class AnimationTests : SceneTest
 	}
 
 	[Fact]
-	public void FadeInFromSideSlidesToTheMiddleWhileItFadesIn()
+	public void FadeInFromSideSlidesToTheMiddleWhileItFadesInThenCallsBack()
 	{
-		AnimationFadeInFromSide fade = Library.Animation<AnimationFadeInFromSide, UIWidget>("StartPosition", new Vector3(-200f, 10f, 0f), "Duration", 0.3f, "AutoRun", true);
+		AnimationFadeInFromSide fade = Library.Animation<AnimationFadeInFromSide, UIWidget>("StartPosition", new Vector3(-200f, 10f, 0f), "Duration", 0.3f, "AutoRun", true, "IsDisableAtEnd", true);
 		GameObject go = fade.gameObject;
 		UIWidget widget = go.GetComponent<UIWidget>();
+		bool done = false;
+		fade.OnActionComplete = () => done = true;
 		go.SetActive(true);
 		Assert.Equal(0f, widget.alpha);
 		Assert.Equal(-200f, go.transform.localPosition.x);
-		Wait(0.35f);
+		Wait(0.25f);
+		Assert.False(done);
+		Wait(0.1f);
 		Assert.Equal(1f, widget.alpha);
 		Assert.Equal(0f, go.transform.localPosition.x, 3);
 		Assert.Equal(10f, go.transform.localPosition.y);
+		Assert.True(done);
+		Assert.False(go.activeSelf);
 	}
 
 	[Fact]

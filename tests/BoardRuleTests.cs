@@ -98,6 +98,31 @@ public class BoardRuleTests : SceneTest
 	}
 
 	[Fact]
+	public void HardenCallsBackOnlyWhenTheSlowestColumnHasLanded()
+	{
+		Put(0, 2, 1);
+		Put(0, 3, 1);
+		Put(8, 2, 2);
+		bool called = false;
+		new HandleHarden(mStage).Action(new TweenCallback(() => called = true));
+		Wait(0.5f);
+		Assert.False(called);
+		Wait(0.3f);
+		Assert.True(called);
+	}
+
+	[Fact]
+	public void MoveAllReturnsAMoveEvenWithOneBlockAColumn()
+	{
+		mStage.ClearStage();
+		BlockUnit a = Put(4, 5, 1);
+		Put(5, 6, 2);
+		Tweener move = new HandleMoveAll(mStage).Action(-2, 0) as Tweener;
+		Assert.NotNull(move);
+		Assert.Equal(3, RowOf(a));
+	}
+
+	[Fact]
 	public void ScanCompleteLineTakesARowOnlyWhenEverySocketInItIsFilled()
 	{
 		BlockUnit left = Put(0, 0, 1, BlockType.Equip);

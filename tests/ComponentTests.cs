@@ -107,6 +107,12 @@ public class ComponentTests : SceneTest
 		Assert.Same(tween, TweenHelper.Play(Vector3.zero, "FX_Number", Scene.UIRoot.transform));
 		Assert.NotSame(tween, TweenHelper.Play(Vector3.zero, "FX_Number", Scene.UIRoot.transform));
 
+		TweenHelper none = TweenHelper.Play(Vector3.zero, "Nothing", Scene.UIRoot.transform);
+		none.SetOnComplete(data => received = data, "none");
+		Assert.Equal(string.Empty, Log(() => Wait(0.05f)));
+		Assert.Equal("none", received);
+		Assert.False(none.gameObject.activeSelf);
+
 		Library.RegisterEffect("Hit", new Spine.Animation("hit", 0.3f));
 		bool done = false;
 		EffectSpineHelper effect = EffectSpineHelper.Play(Vector3.zero, "Hit", "hit");

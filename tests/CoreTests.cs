@@ -62,6 +62,7 @@ public class CoreTests : SceneTest
 		Assert.Equal(new List<string> { "a", "b", "c" }, parts);
 		Assert.Equal("a,b,c", Util.Implode(parts, ','));
 		Assert.Equal(new[] { 1, 0, 3 }, new List<int>(Util.Explode<int>("1/x/3").Keys));
+		Assert.Equal(new[] { "a", "b" }, new List<string>(Util.Explode<string>("a/b").Keys));
 
 		Dictionary<string, string> post = Util.TokenizePostString("id=7&name=kim");
 		Assert.Equal("kim", post["name"]);
@@ -142,6 +143,15 @@ public class CoreTests : SceneTest
 		Assert.Empty(CoordinateHelper.GetNodes(3, 1));
 		Assert.Null(CoordinateHelper.GetNodes(6, 0));
 		Assert.Null(CoordinateHelper.GetNodes(0, -1));
+
+		go.transform.localPosition = new Vector3(55f, 15f, 0f);
+		CoordinateHelper.Mapping(node);
+		Assert.Equal(-1, node.col);
+		go.transform.localPosition = new Vector3(5f, -5f, 0f);
+		CoordinateHelper.Mapping(node);
+		Assert.Equal(1, node.col);
+		Assert.Equal(-1, node.row);
+		CoordinateHelper.Remove(node);
 
 		go.transform.localPosition = new Vector3(5f, 5f, 0f);
 		CoordinateHelper.Mapping(node);

@@ -151,7 +151,7 @@ public class GameTests : SceneTest
 	{
 		StartGame(TWO_SOCKETS, PAIR);
 		Do("left", "left", "left", "left", "drop");
-		Wait(1f);
+		Wait(1.4f);
 		Assert.Equal('E', Cell(0, 0));
 		Assert.Equal('R', Cell(0, 1));
 		Assert.Equal('.', Cell(0, 2));
@@ -168,10 +168,10 @@ public class GameTests : SceneTest
 	{
 		StartGame("0,0/8,0/0,1/8,1", PAIR);
 		Do("left", "left", "left", "left", "drop");
-		Wait(1.5f);
+		Wait(2f);
 		Do("right", "right", "right", "right");
 		string log = Log(() => Scene.Command("drop"));
-		log += Log(() => Wait(0.95f));
+		log += Log(() => Wait(1.7f));
 
 		Assert.Equal('C', Cell(0, 0));
 		Assert.Equal('C', Cell(8, 0));
@@ -195,9 +195,9 @@ public class GameTests : SceneTest
 	{
 		StartGame("0,0/8,0/0,1/8,1", PAIR);
 		Do("left", "left", "left", "left", "drop");
-		Wait(1.5f);
+		Wait(2f);
 		Do("right", "right", "right", "right", "drop");
-		Wait(2.5f);
+		Wait(3f);
 		FillUp();
 	}
 
@@ -349,8 +349,12 @@ public class GameTests : SceneTest
 			Wait(1f);
 			Assert.NotEqual(before, string.Join("\n", Board));
 
-			Do("back");
-			Wait(0.6f);
+			for (int frame = 0; frame < 60; frame++)
+			{
+				Input.heldKeys.Add(KeyCode.Escape);
+				Wait(1f / 60f);
+			}
+			Assert.Equal(UIPopNode.ShowState.Complete, Popup<UIPopQuit>().State);
 			Assert.False(quit);
 			Do("ok");
 			Assert.True(quit);

@@ -45,12 +45,14 @@ public abstract class SceneTest : IDisposable
 		}
 	}
 
-	/// <summary>What the game logged (sounds, ads, leaderboard) while the action ran.</summary>
+	/// <summary>What the game logged (sounds, ads, leaderboard, errors) while the action ran.</summary>
 	protected static string Log(Action action)
 	{
 		TextWriter old = Console.Out;
+		TextWriter oldError = Console.Error;
 		StringWriter writer = new StringWriter();
 		Console.SetOut(writer);
+		Console.SetError(writer);
 		try
 		{
 			action();
@@ -58,6 +60,7 @@ public abstract class SceneTest : IDisposable
 		finally
 		{
 			Console.SetOut(old);
+			Console.SetError(oldError);
 		}
 		return writer.ToString();
 	}

@@ -72,6 +72,8 @@ namespace UnityEngine
 				DestroyNow(obj);
 			}
 			sDestroyQueue.Clear();
+			Input.lastKeys.Clear();
+			Input.lastKeys.UnionWith(Input.heldKeys);
 			Input.heldKeys.Clear();
 		}
 
@@ -90,6 +92,7 @@ namespace UnityEngine
 			sDestroyQueue.Clear();
 			Resources.registered.Clear();
 			Input.heldKeys.Clear();
+			Input.lastKeys.Clear();
 			GUI.labels.Clear();
 			Social.Reset();
 			Time.time = 0f;

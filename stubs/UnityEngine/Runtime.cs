@@ -48,9 +48,13 @@ namespace UnityEngine
 		/// <summary>The keys the host holds down for the coming frame.</summary>
 		public static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
 
-		public static bool GetKey(KeyCode key)
+		/// <summary>The keys held in the frame before.</summary>
+		internal static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
+
+		/// <summary>True in the frame that the key goes down, not while it stays held.</summary>
+		public static bool GetKeyDown(KeyCode key)
 		{
-			return heldKeys.Contains(key);
+			return heldKeys.Contains(key) && !lastKeys.Contains(key);
 		}
 	}
 
